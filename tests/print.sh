@@ -6,6 +6,7 @@ rtf="$PWD/src/SylaLio Contact Software License Terms cn.rtf"
 export DISPLAY=:57
 Xvfb $DISPLAY -screen 0 1024x768x24 2>/dev/null & xvfb=$!
 trap 'kill $xvfb' EXIT
+stubs/printers.sh || exit 1
 passed=0 failed=0
 
 # run START X,Y...: starts the program with START, clicks each offset, and waits for it to exit;
