@@ -76,8 +76,8 @@ namespace WindowsFormsApplication1
 			_document.PrinterSettings.DefaultPageSettings.Margins.Top  = (int)(4*25);
 			_document.PrinterSettings.DefaultPageSettings.Margins.Right  =(int) (5*25);
 			_document.PrinterSettings.DefaultPageSettings.Margins.Bottom =(int) (4*25);
-			// PaperSize takes hundredths of an inch, so 595 x 842 gives about 5.95 x 8.42 inches.
-			_document.DefaultPageSettings.PaperSize= new PaperSize("A4",595,842);
+			// PaperSize takes hundredths of an inch: A4 is 8.27 x 11.69 inches.
+			_document.DefaultPageSettings.PaperSize= new PaperSize("A4",827,1169);
 			
 			printDlg.Document=_document;
 
@@ -86,7 +86,8 @@ namespace WindowsFormsApplication1
 			if(result == DialogResult.OK)
 			{
 				// WordPad prints to the system default printer, so the chosen printer must become
-				// the default before print() starts.
+				// the default before print() starts; the old default is set back once WordPad is done.
+				string defaultPrinter = new PrinterSettings().PrinterName;
 				Externs.SetDefaultPrinter(printDlg.PrinterSettings.PrinterName);
 				System.Threading.Thread m_printThread = new System.Threading.Thread( new System.Threading.ThreadStart( print ) ) ;
 				m_printThread.IsBackground = true;
@@ -97,6 +98,7 @@ namespace WindowsFormsApplication1
 				do
 				{
 				}while(!threadPrint_Success);
+				Externs.SetDefaultPrinter(defaultPrinter);
                 Application.Exit();
 			}
             else

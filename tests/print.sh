@@ -32,7 +32,7 @@ printed() {
 combo=298,50 office=113,70 draft=113,85 ok=303,281 cancel=388,281
 
 run stubs/start.sh $combo $draft $ok
-check "print on Draft" '[ $exited = yes ] && lpstat -d | grep -q ": Draft$" && printed Draft'
+check "print on Draft" '[ $exited = yes ] && lpstat -d | grep -q ": Office$" && printed Draft'
 run stubs/start.sh $combo $office $ok
 check "print on Office" '[ $exited = yes ] && lpstat -d | grep -q ": Office$" && printed Office'
 run stubs/start.sh $cancel
