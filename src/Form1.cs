@@ -37,11 +37,8 @@ namespace WindowsFormsApplication1
 			System.Diagnostics.Process proc = new System.Diagnostics.Process();
 			proc.StartInfo.FileName = "WordPad.exe";
 			proc.StartInfo.Verb = "Open";
-			string Arguments = "\"" + fileName + "\"";
-			// Replaces the line above; "/p" makes WordPad print the file to the default printer
-			// and close.
-			Arguments = ("/p \"" + fileName + "\"");
-			proc.StartInfo.Arguments = Arguments;
+			// "/p" makes WordPad print the file to the default printer and close.
+			proc.StartInfo.Arguments = "/p \"" + fileName + "\"";
 
 			proc.StartInfo.ErrorDialog = true;
 
