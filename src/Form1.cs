@@ -69,10 +69,10 @@ namespace WindowsFormsApplication1
 			printDlg.AllowSomePages = false;
 			// Margins are in hundredths of an inch: 5*25 = 125 is 1.25 inches, 4*25 = 100 is 1
 			// inch.
-			_document.PrinterSettings.DefaultPageSettings.Margins.Left = (int) (5*25);
-			_document.PrinterSettings.DefaultPageSettings.Margins.Top  = (int)(4*25);
-			_document.PrinterSettings.DefaultPageSettings.Margins.Right  =(int) (5*25);
-			_document.PrinterSettings.DefaultPageSettings.Margins.Bottom =(int) (4*25);
+			_document.PrinterSettings.DefaultPageSettings.Margins.Left = 5*25;
+			_document.PrinterSettings.DefaultPageSettings.Margins.Top  = 4*25;
+			_document.PrinterSettings.DefaultPageSettings.Margins.Right  = 5*25;
+			_document.PrinterSettings.DefaultPageSettings.Margins.Bottom = 4*25;
 			// PaperSize takes hundredths of an inch: A4 is 8.27 x 11.69 inches.
 			_document.DefaultPageSettings.PaperSize= new PaperSize("A4",827,1169);
 			
