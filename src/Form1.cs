@@ -144,7 +144,7 @@ namespace WindowsFormsApplication1
 	internal class Externs
 	{
 		[DllImport("winspool.drv")]
-		public static extern bool SetDefaultPrinter(string Names);
+		public static extern bool SetDefaultPrinter(string printerName);
 	}
 	#endregion
 }
